@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GunSelection : MonoBehaviour {
+
+	public static int SelectedGun;
+}
