@@ -141,9 +141,8 @@ public class RewardSystem : MonoBehaviour {
 						DailyButtons[i].GetComponent<Button>().interactable = false;
 						break;
 					}
-
-					ClaimButton.GetComponent<Image>().sprite = Claimed;
 				}
+				ClaimButton.GetComponent<Image>().sprite = Claimed;
 			}else{
 				ClaimButton.GetComponent<Image>().sprite = NotReady;
 			}

@@ -199,6 +199,7 @@ public class MenuTests : SceneTest
 		reward.giveTimePrize(0);
 		Assert.Equal(1500, PlayerPrefs.GetInt("TotalCash"));
 		Assert.False(reward.DailyButtons[0].GetComponent<Button>().interactable);
+		Assert.Equal("Claimed", Sprite(reward.ClaimButton));
 	}
 
 	[Fact]
