@@ -106,14 +106,14 @@ public static class Program
 		foreach (GameObject o in Engine.Objects.Where(o => o.transform.parent == parent && o.activeSelf).ToList())
 		{
 			string line = indent + o.name;
-			if (o.GetComponent<Text>() != null)
-				line += " \"" + o.GetComponent<Text>().text + "\"";
-			if (o.GetComponent<Image>() != null)
-				line += " [" + o.GetComponent<Image>().sprite?.name + "]";
-			if (o.GetComponent<Button>() != null)
-				line += o.GetComponent<Button>().interactable ? " (on)" : " (off)";
-			if (o.GetComponent<Slider>() != null)
-				line += " slider " + o.GetComponent<Slider>().value + "/" + o.GetComponent<Slider>().maxValue;
+			if (o.GetComponent<Text>() is Text text)
+				line += " \"" + text.text + "\"";
+			if (o.GetComponent<Image>() is Image image)
+				line += " [" + image.sprite?.name + "]";
+			if (o.GetComponent<Button>() is Button button)
+				line += button.interactable ? " (on)" : " (off)";
+			if (o.GetComponent<Slider>() is Slider slider)
+				line += " slider " + slider.value + "/" + slider.maxValue;
 			if (o.GetComponent<AudioSource>()?.mute == true)
 				line += " muted";
 			Console.WriteLine(line);

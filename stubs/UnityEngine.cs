@@ -217,8 +217,8 @@ namespace UnityEngine
 		public T GetComponentInParent<T>() where T : Component
 		{
 			for (Transform t = transform; t != null; t = t.parent)
-				if (t.GetComponent<T>() != null)
-					return t.GetComponent<T>();
+				if (t.GetComponent<T>() is T found)
+					return found;
 			return null;
 		}
 
