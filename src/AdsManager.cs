@@ -19,6 +19,11 @@ public class AdsManager : MonoBehaviour {
 		interstitial.LoadAd(new AdRequest.Builder().Build());
 	}
 
+	void OnDestroy()
+	{
+		bannerView.Destroy();
+	}
+
 	public void HideBanner()
 	{
 		bannerView.Hide();
@@ -29,6 +34,7 @@ public class AdsManager : MonoBehaviour {
 		if(interstitial.IsLoaded())
 		{
 			interstitial.Show();
+			interstitial.LoadAd(new AdRequest.Builder().Build());
 		}
 	}
 

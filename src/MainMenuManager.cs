@@ -288,7 +288,7 @@ public class MainMenuManager : MonoBehaviour {
 			MessageBox.SetActive(false);
 		}else{
 			PlayBtn.interactable = false;
-			MessageBox.SetActive(false);
+			MessageBox.SetActive(true);
 		}
 		MissionTitle.text = "MISSION "+(Pid + 1);
 		MissionDesc.text = string.Empty;

@@ -93,9 +93,11 @@ public class PickHealth : MonoBehaviour
 			}
 			else if(gameObject.name.Contains("Ammo"))
 			{
+				bool used = WeaponBehaviorComponent.ammo < WeaponBehaviorComponent.maxAmmo;
 				PickUpItem();
 				
-				Destroy(gameObject);  // Remove this pickup from the game...
+				if(used && removeOnUse)  // A full weapon leaves the pickup in place...
+					Destroy(gameObject);  // Remove this pickup from the game...
 			}
 		}
 	}

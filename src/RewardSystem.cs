@@ -57,10 +57,15 @@ public class RewardSystem : MonoBehaviour {
 		{
 			PlayerPrefs.SetInt("Multiplier",1);
 		}
-		RewardText1.text = (DailyCash * PlayerPrefs.GetInt("Multiplier")).ToString();
-		RewardText2.text = (DailyCash * (PlayerPrefs.GetInt("Multiplier") + 1)).ToString();
-		RewardText3.text = (DailyCash * (PlayerPrefs.GetInt("Multiplier") + 2)).ToString();
-		RewardText4.text = (DailyCash * (PlayerPrefs.GetInt("Multiplier") + 3)).ToString();
+		int RoundStart = 0;  // claims paid before this round: the n-th claim pays n times DailyCash
+		if(PlayerPrefs.HasKey("lastPlayTime"))
+		{
+			RoundStart = PlayerPrefs.GetInt("Multiplier") - PlayerPrefs.GetInt("DailyReward");
+		}
+		RewardText1.text = (DailyCash * (RoundStart + 1)).ToString();
+		RewardText2.text = (DailyCash * (RoundStart + 2)).ToString();
+		RewardText3.text = (DailyCash * (RoundStart + 3)).ToString();
+		RewardText4.text = (DailyCash * (RoundStart + 4)).ToString();
 		UpdateDRS = false;
 	}
 	void Update ()

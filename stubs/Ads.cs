@@ -81,6 +81,11 @@ namespace GoogleMobileAds.Api
 		{
 			Console.WriteLine("AdMob banner hidden");
 		}
+
+		public void Destroy()
+		{
+			Console.WriteLine("AdMob banner destroyed");
+		}
 	}
 
 	public class InterstitialAd

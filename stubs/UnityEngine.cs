@@ -193,6 +193,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject o in Engine.Objects.Where(o => o.transform.Under(transform)).ToList())
 			{
+				o.components.OfType<MonoBehaviour>().Where(b => b.awoken).ToList().ForEach(b => b.Call("OnDestroy"));
 				o.destroyed = true;
 				o.components.ForEach(c => c.destroyed = true);
 				Engine.Objects.Remove(o);

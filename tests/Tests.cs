@@ -118,8 +118,9 @@ public class MenuTests : SceneTest
 	public void PlayShowsInterstitialAndLoadsGamePlayAfterASecond()
 	{
 		MainMenuManager menu = Menu();
+		AdsManager.Instance.ShowInterstitial();
 		menu.MenuButtonClick("PlayMissionSel");
-		Assert.Contains("AdMob interstitial shown", Output.ToString());
+		Assert.Equal(2, Output.ToString().Split("AdMob interstitial shown").Length - 1);
 		Assert.Equal("Loading", Open(menu));
 		Program.Wait(0.8);
 		Assert.Null(GameObject.Find("Player"));
