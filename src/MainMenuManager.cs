@@ -46,7 +46,7 @@ public class MainMenuManager : MonoBehaviour {
 	void Start()
 	{
 		Instance = this;
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		if(!PlayerPrefs.HasKey("AutoFire"))
 		{
 			PlayerPrefs.SetInt("AutoFire",1);
