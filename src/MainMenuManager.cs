@@ -305,7 +305,7 @@ public class MainMenuManager : MonoBehaviour {
 	{
 		for(int i = 0; i < FirstChar.Length; i++) 
 		{
-			MissionDesc.text = MissionDesc.text + string.Empty + FirstChar[i];
+			MissionDesc.text = MissionDesc.text + FirstChar[i];
 			yield return new WaitForSeconds(0.1f);
 		}
 	}

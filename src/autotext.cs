@@ -20,7 +20,7 @@ public class autotext : MonoBehaviour
 	{
 		for(int i=0;i<lst_char.Length;i++) 
 		{
-			txt.text = txt.text + string.Empty + lst_char[i];
+			txt.text = txt.text + lst_char[i];
 			yield return new WaitForSeconds(0.1f);
 		}
 	}
