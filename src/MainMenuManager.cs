@@ -292,20 +292,20 @@ public class MainMenuManager : MonoBehaviour {
 		}
 		MissionTitle.text = "MISSION "+(Pid + 1);
 		MissionDesc.text = string.Empty;
-		FirstChar = MissionDetails[Pid].ToCharArray();
+		MissionDescChars = MissionDetails[Pid].ToCharArray();
 		MissionCash.text = MissionAward[Pid].ToString();
 		AwardMissionSpec = MissionAward[Pid];
 		StopCoroutine("AutoType");
 		StartCoroutine("AutoType");
 	}
 
-	char[] FirstChar;
+	char[] MissionDescChars;
 
 	IEnumerator AutoType() 
 	{
-		for(int i = 0; i < FirstChar.Length; i++) 
+		for(int i = 0; i < MissionDescChars.Length; i++) 
 		{
-			MissionDesc.text = MissionDesc.text + FirstChar[i];
+			MissionDesc.text = MissionDesc.text + MissionDescChars[i];
 			yield return new WaitForSeconds(0.1f);
 		}
 	}
