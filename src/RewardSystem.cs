@@ -28,7 +28,7 @@ public class RewardSystem : MonoBehaviour {
 	int Seconds = 0;
 
 	int timestamp;
-	int TemTime;
+	int SecondsLeft;
 
 	public GameObject prizeCoin;
 	bool UpdateDRS;
@@ -85,7 +85,7 @@ public class RewardSystem : MonoBehaviour {
 			ClaimButton.GetComponent<Image>().sprite = Claim;
 		}
 
-		TemTime = delaTimeForPrize - (timestamp - PlayerPrefs.GetInt("lastPlayTime"));
+		SecondsLeft = delaTimeForPrize - (timestamp - PlayerPrefs.GetInt("lastPlayTime"));
 		if(PlayerPrefs.GetInt("DailyReward") >= 4)
 		{
 			PlayerPrefs.DeleteKey("DailyReward");
@@ -95,11 +95,11 @@ public class RewardSystem : MonoBehaviour {
 				DailyButtons[i].GetComponent<Button>().interactable = true;
 			}
 		}
-		if(TemTime > 0)
+		if(SecondsLeft > 0)
 		{
-			Hours = (TemTime / 3600) % 24;
-			Minutes = (TemTime / 60) % 60;
-			Seconds = (TemTime) % 60;
+			Hours = (SecondsLeft / 3600) % 24;
+			Minutes = (SecondsLeft / 60) % 60;
+			Seconds = SecondsLeft % 60;
 		}
 		else
 		{
